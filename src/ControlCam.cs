@@ -279,7 +279,7 @@ public class ControlCam : MonoBehaviour
                         }
                         else
                         {
-                            AdService.Instance.ShowNow();
+                            GBNHZshow.Instance.ShowNow();
                             // Saved before StartGame increments gameMode, so it holds the night
                             // just won.
                             PlayerPrefs.SetInt("gamemode", gameMode);
@@ -314,7 +314,7 @@ public class ControlCam : MonoBehaviour
                         if (!Lose.activeInHierarchy)
                         {
                             Lose.SetActive(true);
-                            AdService.Instance.ShowNow();
+                            GBNHZshow.Instance.ShowNow();
                             Debug.Log("ControlCam 200");
                         }
                         Time.timeScale = 0;
@@ -460,7 +460,7 @@ public class ControlCam : MonoBehaviour
             Debug.Log(paidAppLaunches);
             if (showAds % 2 == 0)
             {
-                AdService.Instance.ShowNow();
+                GBNHZshow.Instance.ShowNow();
             }
             showAds++;
             PlayerPrefs.SetInt("ShowAds", showAds);

@@ -23,7 +23,7 @@ public class Enemy : MonoBehaviour {
 		if(controlCam.gameMode!=10){
 			name="Camera";
 			RaycastHit[] hits;
-			Vector3 direction = (controlCam.cam[controlCam.activCam].transform.position - transform.position);
+			Vector3 direction = (controlCam.cameraObjects[controlCam.activCam].transform.position - transform.position);
 			float distance = direction.magnitude;
 			hits = Physics.RaycastAll(transform.position,direction,distance);
 			foreach(RaycastHit hit in hits){
@@ -40,7 +40,7 @@ public class Enemy : MonoBehaviour {
 			}else{
 				GetComponent<AudioSource>().volume=0;
 			}
-			direction = (controlCam.cam[0].transform.position - transform.position);
+			direction = (controlCam.cameraObjects[0].transform.position - transform.position);
 			distance = direction.magnitude;
 			// If the enemy moved more than 1 unit away from camera 0 since the last frame, it
 			// turns to a random heading.
@@ -57,11 +57,11 @@ public class Enemy : MonoBehaviour {
 	            GetComponent<AudioSource>().volume=1;
 				GetComponent<AudioSource>().PlayOneShot (scream);
 				controlCam.activCam=0;
-				for(int i=0;i<controlCam.cam.Length;i++){
+				for(int i=0;i<controlCam.cameraObjects.Length;i++){
 					if(i==0){
-	                    controlCam.cam[i].SetActive(true);
+	                    controlCam.cameraObjects[i].SetActive(true);
 	                }else{
-	                    controlCam.cam[i].SetActive(false);
+	                    controlCam.cameraObjects[i].SetActive(false);
 	                }
 				}
 				controlCam.gameMode=10;

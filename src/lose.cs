@@ -22,33 +22,33 @@ public class lose : MonoBehaviour {
             {
                 case BotModel.Bear: 
                 {
-                    cc.cam[cc.cam.Length - 1].GetComponent<screamer>().ActiveHead =
-                    cc.cam[cc.cam.Length - 1].GetComponent<screamer>().BearHead;
+                    cc.cameraObjects[cc.cameraObjects.Length - 1].GetComponent<screamer>().ActiveHead =
+                    cc.cameraObjects[cc.cameraObjects.Length - 1].GetComponent<screamer>().BearHead;
                     break;
                 }
                 case BotModel.Chiken:
                 {
-                    cc.cam[cc.cam.Length - 1].GetComponent<screamer>().ActiveHead =
-                    cc.cam[cc.cam.Length - 1].GetComponent<screamer>().ChickenHead;
+                    cc.cameraObjects[cc.cameraObjects.Length - 1].GetComponent<screamer>().ActiveHead =
+                    cc.cameraObjects[cc.cameraObjects.Length - 1].GetComponent<screamer>().ChickenHead;
                     break;
                 }
                 case BotModel.Foxy:
                 {
-                    cc.cam[cc.cam.Length - 1].GetComponent<screamer>().ActiveHead =
-                    cc.cam[cc.cam.Length - 1].GetComponent<screamer>().FoxyHead;
+                    cc.cameraObjects[cc.cameraObjects.Length - 1].GetComponent<screamer>().ActiveHead =
+                    cc.cameraObjects[cc.cameraObjects.Length - 1].GetComponent<screamer>().FoxyHead;
                     break;
                 }
                 case BotModel.Hare:
                     {
-                        cc.cam[cc.cam.Length - 1].GetComponent<screamer>().ActiveHead =
-                        cc.cam[cc.cam.Length - 1].GetComponent<screamer>().HareHead;
+                        cc.cameraObjects[cc.cameraObjects.Length - 1].GetComponent<screamer>().ActiveHead =
+                        cc.cameraObjects[cc.cameraObjects.Length - 1].GetComponent<screamer>().HareHead;
                         break;
                     }
                 default:break;
             }
             // ActiveHead is set before this activation because screamer.Start reads it.
-            cc.cam[cc.cam.Length - 1].SetActive(true);
-            cc.Cam(cc.cam.Length - 1);
+            cc.cameraObjects[cc.cameraObjects.Length - 1].SetActive(true);
+            cc.SwitchCamera(cc.cameraObjects.Length - 1);
             // Hides the bot so it cannot enter again.
             other.gameObject.SetActive(false);	
         }

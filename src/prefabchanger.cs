@@ -32,7 +32,7 @@ public class prefabchanger : MonoBehaviour {
         if (cc.activCam != cc.activCam - 2)
 		{
 			RaycastHit[] hits;
-			Vector3 direction = (cc.cam[cc.activCam].transform.position - transform.position);
+			Vector3 direction = (cc.cameraObjects[cc.activCam].transform.position - transform.position);
 			float distance = direction.magnitude;
 			// A collider not named "Camera" on the line to the active camera means this object is
 			// hidden, which sets isActive.
