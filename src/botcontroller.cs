@@ -523,7 +523,6 @@ public class botcontroller : MonoBehaviour
                 {
                     Debug.DrawLine(transform.position, transform.position + direction);
                     isActive = false;
-                    _botChecked = true;
                     name = hit.collider.tag;
                     // Empty ventilation on the watching camera sets the bias to +15 for the next
                     // zone roll.

@@ -31,7 +31,7 @@ public class LANRIDORFlurry
     public readonly List<string> events = new List<string>();
 
     public void pSetEventStr(string name) => Record(name);
-    public void pSetEventKeyVal(string key, string value) => Record(key + "= " + value);
+    public void pSetEventKeyVal(string key, string value) => Record(key + ": " + value);
 
     void Record(string text)
     {
