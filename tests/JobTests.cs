@@ -222,6 +222,7 @@ public class JobTests : GameTest
         cc.cameraPower[weak] = 50;
         cc.cameraPower[dead] = 0;
         cc.ventilationPower[weak] = 0;
+        cc.cameraPower[broken] = 50;
         var status = Scenes.statusPanel.GetComponent<CamStatusControl>();
         Scenes.statusPanel.SetActive(true);
         Assert.Equal(status.statusNormal, status.camStatusImages[weak].sprite);
@@ -230,7 +231,7 @@ public class JobTests : GameTest
         Assert.Equal(status.camOff, status.camButtonImages[dead].sprite);
         Assert.Equal(status.camOn, status.camButtonImages[weak].sprite);
 
-        cc.cameraPower[broken] = 50;
+        Assert.Equal(status.statusNormal, status.camStatusImages[broken].sprite);
         status.RebootCam(broken);
         Assert.Equal(10, status.rebootTime);
         Assert.Equal(0, cc.ActiveCam[broken]);
@@ -440,7 +441,7 @@ public class JobTests : GameTest
         lamp.AddComponent<Renderer>();
         var flicker = Off("Flicker").AddComponent<active>();
         (flicker.cur, flicker.activ) = (lamp, true);
-        var shown = Off("Hidden");
+        var shown = Prop("Hidden", -50);
         var hider = Off("Hider", 0, 0, -40).AddComponent<hide>();
         Box<Collider>(hider.gameObject, 2, true);
         hider.hidden = shown;

@@ -44,7 +44,7 @@ public class RuleTests : GameTest
         cc.SwitchCamera(feed);
         Assert.Equal("Ventilation - 100%", cc.ventText.text);
         (cc.brokenChanceCam, cc.brokeValueCam, cc.brokeValueVent) = (100, 20, 20);
-        (cc.cameraPower[feed], cc.ventilationPower[feed]) = (10, 10);
+        (cc.cameraPower[feed], cc.ventilationPower[feed]) = (20, 20);
         cc.SwitchCamera(office);
         cc.SwitchCamera(feed);
         Assert.Equal(feed, cc.activCam);
