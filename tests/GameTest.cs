@@ -36,6 +36,18 @@ public abstract class GameTest
         return feed;
     }
 
+    /// <summary>A notice that hides itself two seconds after it was shown.</summary>
+    protected static void HidesAfterTwoSeconds(GameObject notice)
+    {
+        Seconds(1.9f);
+        Assert.True(notice.activeSelf);
+        Seconds(0.2f);
+        Assert.False(notice.activeSelf);
+    }
+
+    protected static Sprite Stars(MenuManager menu, int button) =>
+        menu.lvlButton[button].transform.Find("Image").GetComponent<UnityEngine.UI.Image>().sprite;
+
     protected static int BrokenFeed(ControlCam cc) => Array.IndexOf(cc.ActiveCam, 2);
 
     /// <summary>An object made off, so its components' fields are set before it wakes.</summary>

@@ -20,10 +20,9 @@ public class JobTests : GameTest
         Assert.Equal(Vector2.zero, menu.LevelMenu.anchoredPosition);
         Assert.Equal(new Vector2(10000, 0), menu.MainMenu.anchoredPosition);
         Assert.Equal(0, PlayerPrefs.GetInt("param_level"));
-        Sprite Stars(int i) => menu.lvlButton[i].transform.Find("Image").GetComponent<Image>().sprite;
-        Assert.Equal(menu.star[2], Stars(0));
-        Assert.Equal(menu.star[0], Stars(1));
-        Assert.Equal(menu.star[4], Stars(2));
+        Assert.Equal(menu.star[2], Stars(menu, 0));
+        Assert.Equal(menu.star[0], Stars(menu, 1));
+        Assert.Equal(menu.star[4], Stars(menu, 2));
         Assert.Equal(menu.blocked, menu.lvlButton[2].GetComponent<Image>().sprite);
 
         Object.FindObjectOfType<StartMenu>().Start_btn();
@@ -178,10 +177,7 @@ public class JobTests : GameTest
         Seconds(3);
         Assert.True(cc.rEnergy.activeSelf);
         Time.timeScale = 1;
-        Seconds(1.9f);
-        Assert.True(cc.rEnergy.activeSelf);
-        Seconds(0.2f);
-        Assert.False(cc.rEnergy.activeSelf);
+        HidesAfterTwoSeconds(cc.rEnergy);
     }
 
     [Fact]
@@ -208,10 +204,7 @@ public class JobTests : GameTest
         Assert.Single(Object.FindObjectsOfType<Transform>(), t => t.name == cc.Obj.name);
         cc.RewardText.SetActive(true);
         cc.StartCoroutine(cc.offtext());
-        Seconds(1.9f);
-        Assert.True(cc.RewardText.activeSelf);
-        Seconds(0.2f);
-        Assert.False(cc.RewardText.activeSelf);
+        HidesAfterTwoSeconds(cc.RewardText);
     }
 
     [Fact]

@@ -102,11 +102,10 @@ public class RuleTests : GameTest
         var menu = Object.FindObjectOfType<MenuManager>();
         menu.playerInfo.LevelMax = 2;
         Engine.Frame();
-        Sprite Stars(int i) => menu.lvlButton[i].transform.Find("Image").GetComponent<Image>().sprite;
-        Assert.Equal(menu.star[3], Stars(0));
-        Assert.Null(Stars(1));
-        Assert.Equal(menu.star[4], Stars(2));
-        Assert.Equal(menu.star[4], Stars(4));
+        Assert.Equal(menu.star[3], Stars(menu, 0));
+        Assert.Null(Stars(menu, 1));
+        Assert.Equal(menu.star[4], Stars(menu, 2));
+        Assert.Equal(menu.star[4], Stars(menu, 4));
         Assert.False(menu.lvlButton[4].transform.Find("Text").GetComponent<Text>().enabled);
     }
 
