@@ -590,6 +590,7 @@ public class ControlCam : MonoBehaviour
         {
             spot[k].SetActive(true);
             _prevLightMonster = false;
+            _monsterLightMode = k;
         }
         else
         {

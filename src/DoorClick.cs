@@ -71,12 +71,13 @@ public class DoorClick : MonoBehaviour
         {
             buttonImage[CurrentActive].sprite = OpenD;
             buttonImage[number].sprite = CloseD;
+            countClick = 0;
 
         }
         else
         {
-            // Repeated clicks on the same door alternate its sprite, starting from closed because
-            // countClick starts at zero.
+            // Repeated clicks on the same door alternate its sprite. countClick starts at zero and
+            // goes back to zero when another door becomes current, so each door starts from closed.
             if (countClick % 2 == 0)
             {
                 

@@ -126,6 +126,10 @@ public class JobTests : GameTest
         Assert.Equal(1, cc.countdoor);
         Assert.Equal("closedoor", cc.doorLeft.state);
         Assert.Equal(doors.CloseD, doors.buttonImage[0].sprite);
+        doors.OnClick(1);
+        doors.OnClick(1);
+        Assert.Equal(doors.OpenD, doors.buttonImage[1].sprite);
+        doors.OnClick(0);
         Assert.All(doors.buttonImage, b => Assert.False(b.raycastTarget));
         Time.timeScale = 0;
         Engine.Frames(50);
@@ -151,6 +155,13 @@ public class JobTests : GameTest
         cc.SwitchCamera(feed);
         cc.MonsterLightOn();
         Assert.True(cc.spot[feed].activeSelf);
+        int other = OpenFeed(cc);
+        cc.SwitchCamera(other);
+        Assert.False(cc.spot[feed].activeSelf);
+        cc.Light();
+        cc.MonsterLightOn();
+        cc.SwitchCamera(feed);
+        Assert.True(cc.spot[other].activeSelf);
 
         cc.flashlight();
         Assert.Equal(1, cc.countlight);
