@@ -11,6 +11,7 @@ public class Enemy : MonoBehaviour {
     public float speedMove;
     private float distanceP;
     private bool move;
+    private int stayFrame;
 	// Use this for initialization
 	void Start () {
 		gOver=false;
@@ -74,7 +75,12 @@ public class Enemy : MonoBehaviour {
       		if (other.name== "gameover"){
 				gOver=true;
 			}
-			move=true;
+			// Only the frame's first stay message clears the stop, so another trigger can't undo a
+			// watched room's.
+			if(stayFrame!=Time.frameCount){
+				move=true;
+				stayFrame=Time.frameCount;
+			}
 			for(int i=1;i<6;i++){
 				// Triggers room1 to room5 match cameras 1 to 5, so the enemy halts inside the room
 				// being watched.

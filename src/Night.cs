@@ -5,6 +5,7 @@ public class Night : MonoBehaviour {
     public GameObject[] night;
 	public ControlCam controlCam;
     private ControlCam cc;
+    private bool startPlayed;
   
     public void Awake()
     {
@@ -17,7 +18,11 @@ public class Night : MonoBehaviour {
 			// night[1].
 			if(i==controlCam.gameMode-1){
 				night[i].SetActive(true);
-                cc.GetComponent<AudioSource>().PlayOneShot(cc.NightStartClip, 1.0f);
+				// The start clip plays once, on the first frame that shows the night.
+				if(!startPlayed){
+					cc.GetComponent<AudioSource>().PlayOneShot(cc.NightStartClip, 1.0f);
+					startPlayed=true;
+				}
 			}else{
 				night[i].SetActive(false);
 			}

@@ -28,7 +28,8 @@ public class prefabchanger : MonoBehaviour {
         }
 	}
 	void visible(){
-        name = "Camera";
+        // A local, so this object's own name never changes.
+        string name = "Camera";
         if (cc.activCam != cc.activCam - 2)
 		{
 			RaycastHit[] hits;

@@ -85,6 +85,7 @@ public class JobTests : GameTest
         cc.timer = 1500;
         Engine.Frame();
         Assert.Equal("1:12", cc.time.text);
+        Assert.Single(cc.GetComponent<AudioSource>().oneShots, clip => clip == cc.NightStartClip);
         cc.SetZeroTime();
         Engine.Frame();
         Assert.Equal("0:00", cc.time.text);
@@ -468,6 +469,7 @@ public class JobTests : GameTest
         var start = crate.transform.position;
         Box<Collider>(Scenes.Make("Camera", null, 0, 0, -40), 1).tag = "Camera";
         Engine.Frames(60);
+        Assert.Equal("Swap", swap.name);
         Assert.False(shown.activeSelf);
         Assert.Equal(25, RenderSettings.fogEndDistance);
         Assert.NotEqual(start, crate.transform.position);
