@@ -238,7 +238,7 @@ public static class Scenes
         door.AddComponent<StopArea>();
         door.AddComponent<NavMeshObstacle>();
 
-        // Two monsters: a bear that roams forward (type 2) and a fox that advances once seen (type 1).
+        // Two monsters: a bear that roams forward (ghost type) and a fox that advances once seen (knight type).
         cc.enemy = new GameObject[2];
         cc.botspawn = new GameObject[2];
         cc.enemyPos = new Vector3[2];
@@ -248,7 +248,7 @@ public static class Scenes
             bot.tag = "bot";
             Box(bot, 1, 1, 1, false);
             var brain = bot.AddComponent<botcontroller>();
-            brain.type = i == 0 ? 2 : 1;
+            brain.type = i == 0 ? C.ghost : C.knight;
             brain.Model = i == 0 ? BotModel.Bear : BotModel.Foxy;
             brain.agent = bot.AddComponent<NavMeshAgent>();
             brain.anim = bot.AddComponent<Animation>();

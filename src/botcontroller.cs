@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Moves one monster between waypoint zones. The type number picks the behaviour: types 1 and 2
-/// roam, and the switches tie 0, 1, 2 and 3 to corpse, knight, ghost and bear.
+/// Moves one monster between waypoint zones. The type, one of C's ids, picks the behaviour: the
+/// knight and ghost types roam, and each type has its own Activebot and bbool flag.
 /// </summary>
 public class botcontroller : MonoBehaviour
 {
@@ -88,7 +88,7 @@ public class botcontroller : MonoBehaviour
 
                 switch (type)
                 {
-                    case 2:
+                    case C.ghost:
 
                         // Integer division: night 1 gives 350 frames between waypoints, nights 2
                         // and 3 give 300, and nights 4 and 5 give 250.
@@ -139,7 +139,7 @@ public class botcontroller : MonoBehaviour
                             countWp = 0;
                         }
                         break;
-                    case 1:
+                    case C.knight:
 
                         // Uses the global frame count, so every bot of this type re-targets on the
                         // same frame, once per 200 frames.
@@ -229,16 +229,16 @@ public class botcontroller : MonoBehaviour
 
             switch (type)
             {
-                case 1:
+                case C.knight:
                     Activebot.knight = false;
                     break;
-                case 3:
+                case C.bear:
                     Activebot.bear = false;
                     break;
-                case 2:
+                case C.ghost:
                     Activebot.ghost = false;
                     break;
-                case 0:
+                case C.corpse:
                     Activebot.corpse = false;
                     break;
 
@@ -388,19 +388,19 @@ public class botcontroller : MonoBehaviour
         {
             switch (type)
             {
-                case 1:
+                case C.knight:
                     bbool.knight = true;
 
                     break;
-                case 3:
+                case C.bear:
                     bbool.bear = true;
 
                     break;
-                case 2:
+                case C.ghost:
                     bbool.ghost = true;
 
                     break;
-                case 0:
+                case C.corpse:
                     bbool.corpse = true;
 
                     break;
@@ -412,19 +412,19 @@ public class botcontroller : MonoBehaviour
         {
             switch (type)
             {
-                case 1:
+                case C.knight:
                     bbool.knight = false;
 
                     break;
-                case 3:
+                case C.bear:
                     bbool.bear = false;
 
                     break;
-                case 2:
+                case C.ghost:
                     bbool.ghost = false;
 
                     break;
-                case 0:
+                case C.corpse:
                     bbool.corpse = false;
                     break;
 
