@@ -239,7 +239,7 @@ public class ControlCam : MonoBehaviour
                         }
                         else
                         {
-                            ((UnityEngine.Experimental.Director.DirectorPlayer)SceneAnimator).Stop();
+                            SceneAnimator.Stop();
                         }
                         // Integer Random.Range, so the next ring comes 10 to 19 seconds later.
                         phonetimer = Random.Range(10, 20);
@@ -456,8 +456,7 @@ public class ControlCam : MonoBehaviour
         if (clickoncamer >= 30)
         {
             clickoncamer = -1000;
-            int paidAppLaunches = PlayerPrefs.GetInt("ShowAds");
-            Debug.Log(paidAppLaunches);
+            Debug.Log(PlayerPrefs.GetInt("ShowAds"));
             if (showAds % 2 == 0)
             {
                 GBNHZshow.Instance.ShowNow();
