@@ -7,7 +7,7 @@ using UnityEngine;
 public class Enemy : MonoBehaviour {
     public ControlCam controlCam;
     private CharacterController controller;
-    private string name;
+    private string coverName;
     public float speedMove;
     private float distanceP;
     private bool move;
@@ -22,19 +22,19 @@ public class Enemy : MonoBehaviour {
 	void Update () {
 		// gameMode 10 is the game-over state; once it is set, nothing in Update runs.
 		if(controlCam.gameMode!=10){
-			name="Camera";
+			coverName="Camera";
 			RaycastHit[] hits;
 			Vector3 direction = (controlCam.cameraObjects[controlCam.activCam].transform.position - transform.position);
 			float distance = direction.magnitude;
 			hits = Physics.RaycastAll(transform.position,direction,distance);
 			foreach(RaycastHit hit in hits){
 				// Any collider not named "Camera" between the enemy and the active camera counts
-				// as cover; with no hits, name stays "Camera" and the enemy freezes.
+				// as cover; with no hits, coverName stays "Camera" and the enemy freezes.
 				if(hit.collider.name!="Camera"){
-					name = hit.collider.name;
+					coverName = hit.collider.name;
 				}
 			}
-			if(name!="Camera" && move){
+			if(coverName!="Camera" && move){
 				// Speed scales with gameMode, so night 3 moves three times faster than night 1.
 				controller.Move(transform.forward*controlCam.gameMode*speedMove*Time.deltaTime);	
 		     	GetComponent<AudioSource>().volume=1;
@@ -92,8 +92,8 @@ public class Enemy : MonoBehaviour {
 			if(other.name== "Camera" && !GetComponent<AudioSource>().isPlaying){
 				GetComponent<AudioSource>().Play ();
 			}
-			// name comes from the raycast of the last Update.
-			if(other.name== "room" && name!="Camera"){
+			// coverName comes from the raycast of the last Update.
+			if(other.name== "room" && coverName!="Camera"){
 				transform.eulerAngles = new Vector3(transform.eulerAngles.x,Random.Range(0f,360f),transform.eulerAngles.z);
 			}
 		}
