@@ -25,7 +25,6 @@ public class screamer : MonoBehaviour
 
         ControlCam.Instance.GameScreen.SetActive(false);
         ControlCam.Instance.CameraScreen.SetActive(false);
-        Vector3 direction = ActiveHead.transform.position - this.transform.position;
         a = 1;
         b = -1;
         // CamStatusControl may be absent from the scene.
