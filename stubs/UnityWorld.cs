@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine, part 2, written for this project from what the game's scripts
+// Stand-in for the Unity engine's world, written for this project from what the game's scripts
 // call: boxes, triggers, rays, the camera's view, navigation, sound and animation. There is no
 // renderer, no mesh and no path finding; sounds and animations are names and lengths.
 using System;

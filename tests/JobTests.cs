@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>One test for each job of shared/JOBS.md, run through the example's scenes.</summary>
+/// <summary>One test for each job the game's scripts offer, run through the example's scenes.</summary>
 public class JobTests : GameTest
 {
     [Fact]
